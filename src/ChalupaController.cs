@@ -20,6 +20,7 @@ public class ChalupaController : Enemy
     {
         // Records the starting speed as the cap that Direction ramps back up to.
         max_speed = speed;
+        StartCoroutine(Direction());
     }
 
     // Update is called once per frame

@@ -49,6 +49,8 @@ public class ChineseController : Enemy
         interrupted_action = boss_action.NONE;
         audio_source = GetComponent<AudioSource>();
         audio_source.volume = AudioManager.instance.sfx_volume;
+        AudioManager.instance.SwitchSong(AudioManager.song.BOSSFIGHT);
+        UIManager.instance.StartCoroutine(UIManager.instance.BossFightCards(0));
     }
 
     // Update is called once per frame

@@ -57,6 +57,8 @@ public class GreekController : Enemy
         interrupted_action = boss_action.NONE;
         audio_source = GetComponent<AudioSource>();
         audio_source.volume = AudioManager.instance.sfx_volume;
+        AudioManager.instance.SwitchSong(AudioManager.song.BOSSFIGHT);
+        UIManager.instance.StartCoroutine(UIManager.instance.BossFightCards(1));
     }
 
     // Update is called once per frame
