@@ -389,7 +389,9 @@ public class GameTests
         OpenShop();
         GameObject boss = Spawn("greek", -2, -12.25f);
         GreekController greek = boss.GetComponent<GreekController>();
-        Frames(460);
+        Frames(250);
+        Assert.True(Find("kebab(Clone)") == null);
+        Frames(210);
         Assert.True(Find("kebab(Clone)") != null);
 
         Frames(60);
