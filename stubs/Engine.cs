@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static List<Behaviour> behaviours = new List<Behaviour>();
+        internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Object> destroy_queue = new List<Object>();
         internal static int frame_count;
@@ -31,15 +31,15 @@ namespace UnityEngine
             RemoveDestroyed();
             frame_count++;
             Physics2D.Step();
-            foreach (Behaviour behaviour in behaviours.ToArray())
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 if (!behaviour.started && Runs(behaviour))
                 {
                     behaviour.started = true;
-                    if (Send(behaviour, "Start") is IEnumerator routine) StartCoroutine((MonoBehaviour)behaviour, routine);
+                    if (Send(behaviour, "Start") is IEnumerator routine) StartCoroutine(behaviour, routine);
                 }
             }
-            foreach (Behaviour behaviour in behaviours.ToArray())
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 if (behaviour.started && Runs(behaviour)) Send(behaviour, "Update");
             }
@@ -54,9 +54,9 @@ namespace UnityEngine
             Time.time = ticks / 60f;
         }
 
-        private static bool Runs(Behaviour behaviour)
+        private static bool Runs(MonoBehaviour behaviour)
         {
-            return behaviour is MonoBehaviour && behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
+            return behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
         }
 
         internal static void Wake(Component component)
@@ -79,7 +79,7 @@ namespace UnityEngine
         /// Calls a message such as Start or OnCollisionEnter2D, private or inherited, when the
         /// behaviour's class has it. An exception is logged and the frame goes on, as in Unity.
         /// </summary>
-        internal static object Send(Behaviour behaviour, string message, object argument = null)
+        internal static object Send(MonoBehaviour behaviour, string message, object argument = null)
         {
             Type type = behaviour.GetType();
             if (!messages.TryGetValue((type, message), out MethodInfo method))
@@ -104,7 +104,7 @@ namespace UnityEngine
 
         internal static void SendToObject(GameObject obj, string message, object argument)
         {
-            foreach (Behaviour behaviour in obj.components.OfType<MonoBehaviour>().ToArray()) Send(behaviour, message, argument);
+            foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().ToArray()) Send(behaviour, message, argument);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -158,7 +158,7 @@ namespace UnityEngine
             {
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
-                if (component is Behaviour behaviour) behaviours.Remove(behaviour);
+                if (component is MonoBehaviour behaviour) behaviours.Remove(behaviour);
             }
         }
 

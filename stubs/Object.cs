@@ -64,7 +64,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
-            foreach (var pair in map.ToList())
+            foreach (var pair in map)
             {
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
             }
@@ -97,7 +97,6 @@ namespace UnityEngine
 
         private static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
-            if (from is Behaviour behaviour) ((Behaviour)to).enabled = behaviour.enabled;
             for (Type type = from.GetType(); type != typeof(Component); type = type.BaseType)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
@@ -145,7 +144,7 @@ namespace UnityEngine
         {
             component.gameObject = this;
             components.Add(component);
-            if (component is Behaviour behaviour) Engine.behaviours.Add(behaviour);
+            if (component is MonoBehaviour behaviour) Engine.behaviours.Add(behaviour);
             return component;
         }
 
@@ -254,12 +253,13 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        internal bool awoken;
-        internal bool started;
     }
 
     public class MonoBehaviour : Behaviour
     {
+        internal bool awoken;
+        internal bool started;
+
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
         public void StopCoroutine(Coroutine routine) { routine.done = true; }
