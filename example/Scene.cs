@@ -112,7 +112,7 @@ public static class Scene
         GreekController greek_boss = greek.GetComponent<GreekController>();
         greek_boss.anim = Make("greek_sprite", greek, 0, 0, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
         greek_boss.jump_force = 8;
-        greek_boss.charge_speed = 600;
+        greek_boss.charge_speed = 10;
         greek_boss.kebab_prefab = kebab;
         greek_boss.damage = Asset<AudioClip>("damage");
         greek_boss.death = Asset<AudioClip>("death");

@@ -37,9 +37,8 @@ public class FlowerController : MonoBehaviour
             GetComponent<Animator>().SetBool("falling", true);
             StartCoroutine(hit());
         }
-        // Flower and pigeon hits pass both checks, so they start and end the fall in the same
-        // call.
-        if (collision.gameObject.CompareTag("ground") || collision.gameObject.CompareTag("ac_unit") || collision.gameObject.CompareTag("flower") || collision.gameObject.CompareTag("pigeon"))
+        // A knock only starts the fall; the next hit on the ground or an AC unit ends it.
+        else if (collision.gameObject.CompareTag("ground") || collision.gameObject.CompareTag("ac_unit") || collision.gameObject.CompareTag("flower") || collision.gameObject.CompareTag("pigeon"))
         {
             if (falling)
             {

@@ -165,9 +165,8 @@ public class GreekController : Enemy
             while(transform.position.x < 5 + LevelManager.instance.level_spawn_offset)
             {
 
-                // Velocity is scaled by Time.deltaTime, so charge_speed must be large; for example
-                // 600 at 60 fps gives 10 units per second.
-                rb.velocity = new Vector2(charge_speed * Time.deltaTime, rb.velocity.y);
+                // charge_speed is in units per second, whatever the frame rate.
+                rb.velocity = new Vector2(charge_speed, rb.velocity.y);
                 yield return null;
             }
         }
@@ -176,7 +175,7 @@ public class GreekController : Enemy
             while(transform.position.x > -5 + LevelManager.instance.level_spawn_offset)
             {
 
-                rb.velocity = new Vector2(-charge_speed * Time.deltaTime, rb.velocity.y);
+                rb.velocity = new Vector2(-charge_speed, rb.velocity.y);
                 yield return null;
             }
         }

@@ -14,5 +14,6 @@ public class ImageImport : MonoBehaviour
         Renderer renderer = GetComponent<Renderer>();
 
         renderer.material.mainTexture = www.texture;
+        www.Dispose();
     }
 }

@@ -386,10 +386,11 @@ public class UIManager : MonoBehaviour
             TouchController.instance.SwitchButtons();
         }
 
-        // Fades the outside of the shop back in at 0.05 alpha per frame, which takes about 20
-        // frames.
+        // Fades the outside of the shop and its child back in at 0.05 alpha per frame, which takes
+        // about 20 frames.
         while (shop_outside.GetComponent<SpriteRenderer>().color.a < 1) {
             shop_outside.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, shop_outside.GetComponent<SpriteRenderer>().color.a + 0.05f);
+            shop_outside.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, shop_outside.GetComponent<SpriteRenderer>().color.a);
             yield return null;
         }
 

@@ -135,7 +135,7 @@ namespace UnityEngine
     /// <summary>
     /// Downloads when made, so a coroutine that yields it goes on next frame.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private byte[] data;
@@ -164,6 +164,11 @@ namespace UnityEngine
                 texture.LoadImage(data);
                 return texture;
             }
+        }
+
+        public void Dispose()
+        {
+            data = null;
         }
     }
 

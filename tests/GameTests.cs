@@ -399,7 +399,9 @@ public class GameTests
         player.transform.position = new Vector3(boss.transform.position.x + 20, -12.5f, 0);
         Frames(1);
         Assert.Equal(GreekController.boss_action.CHARGE, greek.current_action);
-        Frames(120);
+        Frames(1);
+        Assert.Equal(greek.charge_speed, boss.GetComponent<Rigidbody2D>().velocity.x);
+        Frames(119);
         Assert.True(boss.transform.position.x >= 5);
         player.transform.position = new Vector3(8, -12.5f, 0);
         Frames(1);
@@ -504,14 +506,17 @@ public class GameTests
         Assert.Equal("flower", flower.tag);
         Assert.Equal(-12.9f, flower.transform.position.y, 3);
 
-        // A pigeon starts and ends the fall at once.
+        // A pigeon's knock starts the fall too; the pot is an enemy until it breaks on the ground.
         SceneManager.LoadScene(0);
         Frames(1);
         flower = Find("flower");
         Find("pigeon").transform.position = flower.transform.position;
         Frames(1);
+        Assert.False(flower.GetComponent<Animator>().GetBool("broken"));
+        Assert.Equal("enemy", flower.tag);
+        Frames(120);
         Assert.True(flower.GetComponent<Animator>().GetBool("broken"));
-        Assert.Equal(-9.8f, flower.transform.position.y, 1);
+        Assert.Equal(-12.9f, flower.transform.position.y, 3);
     }
 
     [Fact]
