@@ -12,7 +12,7 @@ public class TakeOutController : KebabController
         if(thrown)
         {
             GetComponent<Rigidbody2D>().gravityScale = 0;
-            GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+            GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         }
     }
 }

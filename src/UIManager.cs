@@ -305,7 +305,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public IEnumerator BossFightCards(int boss) {
         GameObject vs = Instantiate(vs_prefab, transform);
-        vs.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        vs.GetComponent<RectTransform>().localPosition = Vector3.zero;
 
         GameObject player_card = Instantiate(player_card_prefab, transform);
         player_card.GetComponent<RectTransform>().localPosition = new Vector3(51, -260, 0);
