@@ -14,8 +14,8 @@ public static class Program
     public static void Main(string[] args)
     {
         Scene.mobile = args.Contains("--mobile");
-        int url = Array.IndexOf(args, "--image-url");
-        if (url >= 0 && url + 1 < args.Length) Scene.image_url = args[url + 1];
+        int url_index = Array.IndexOf(args, "--image-url");
+        if (url_index >= 0 && url_index + 1 < args.Length) Scene.image_url = args[url_index + 1];
         UnityEngine.Random.InitState(1);
         Scene.Register();
         SceneManager.LoadScene(0);
